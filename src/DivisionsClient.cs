@@ -69,6 +69,15 @@ namespace UPSClient_PCL.src
 
         private void CheckCredentials()
         {
+            if (GetAuthEmail == null)
+            {
+                throw new NullReferenceException("GetAuthEmail");
+            }
+
+            if (GetAuthToken == null)
+            {
+                throw new NullReferenceException("GetAuthToken");
+            }
         }
 
         /// <summary>

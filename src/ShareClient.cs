@@ -50,8 +50,7 @@ namespace UPSClient_PCL.src
         }
 
         /// <summary>
-        /// A false result comes only from the server body or from an exception. A failure status
-        /// that is not an exception falls through to true.
+        /// A false body, a failure status and any exception all give false.
         /// </summary>
         public bool Share(ShareRequest request)
         {
@@ -81,12 +80,12 @@ namespace UPSClient_PCL.src
                 }
                
                 // This line is reached when the status is not a success.
-                return true;
+                return false;
             }
         }
 
         /// <summary>
-        /// As with Share, a failure status with no exception is reported as true.
+        /// As with Share, a failure status with no exception is reported as false.
         /// </summary>
         public bool IsFileSharedWith(string email, string token, string fileId, string toEmail)
         {
@@ -113,7 +112,7 @@ namespace UPSClient_PCL.src
                     return false;
                 }
 
-                return true;
+                return false;
             }
         }
 
