@@ -14,6 +14,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using UPSClient_PCL;
 using UPSClient_PCL.Models;
+using UPSClient_PCL.src;
 using UPSClient_PCL.src.Models;
 using UPSClient_PCL.src.Models.Members;
 using UPSWebSite.Api.Models;
@@ -38,6 +39,7 @@ namespace Stubs
         private readonly Seed _seed;
         private readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>(StringComparer.OrdinalIgnoreCase);
         private readonly List<Team> _teams = new List<Team>();
+        private int _lastDivisionId;
 
         public string Prefix { get; }
         public ConcurrentQueue<Mail> Outbox { get; } = new ConcurrentQueue<Mail>();
@@ -191,9 +193,145 @@ namespace Stubs
             {
                 case "Team/GetTeamMembersInfo":
                     return Json(new GetTeamMembersInfoResponse { TeamId = team.Id, TeamMembers = team.Members });
+                case "Team/AddMember":
+                    return AddMember(team, json.ToObject<AddMemberRequest>());
+                case "Team/IsUserInAnotherTeam":
+                    return Json(InAnotherTeam(team, (string)json["MemberEmail"]));
+                case "Team/SendTeamInvitation":
+                    var invited = (string)json["MemberEmail"];
+                    if (InAnotherTeam(team, invited))
+                    {
+                        return Json(false);
+                    }
+                    Send(invited, $"{account.Name} ({account.Email}) invites you to join team {team.Id}.");
+                    return Json(true);
+                case "Members/GetOrganizationMembers":
+                    return Json(new MembersResponse { MembersList = MembersList(team) });
+                case "Members/AddOrganizationMembers":
+                    var added = 0;
+                    foreach (var member in json.ToObject<MembersRequest>().InsertList ?? new List<MembersResponse.MemberModel>())
+                    {
+                        if (!team.Holds(member.Email))
+                        {
+                            team.Members.Add(new TeamMemberInfo { Name = member.Name, Email = member.Email, Role = "Read Only" });
+                            added++;
+                        }
+                    }
+                    return Json(new MembersResponse { MembersList = MembersList(team), MessageKey = "MembersAdded", MessageParam = added.ToString() });
+                case "Members/SetDivisions":
+                    var setDivisions = json.ToObject<SetDivisionsRequest>();
+                    foreach (var division in team.Divisions)
+                    {
+                        var others = division.Members.Where(m => !Same(m.Email, setDivisions.MemberEmail));
+                        var chosen = (setDivisions.DivisionIds ?? new int[0]).Contains(division.Id);
+                        division.Members = (chosen ? others.Append(DivisionMember(team, setDivisions.MemberEmail)) : others).ToArray();
+                    }
+                    return Json(new SetDivisionsResponse { Divisions = team.Divisions.ToArray() });
+                case "Divisions/Create":
+                    return CreateDivision(team, json.ToObject<CreateDivisionRequest>().Name);
+                case "Divisions/GetDivisionsForTeam":
+                    return Json(new GetDivisionsForTeamResponse { Errors = new List<string>(), Divisions = team.Divisions.ToArray() });
+                case "Divisions/Remove":
+                    var removed = team.Divisions.RemoveAll(d => d.Id == (int)json["DivisionId"]) > 0;
+                    return Json(new RemoveDivisionResponse { Errors = removed ? new List<string>() : new List<string> { $"No division {json["DivisionId"]} in the team." } });
+            }
+
+            var target = team.Divisions.FirstOrDefault(d => d.Id == ((int?)json["DivisionId"] ?? 0));
+            switch (action)
+            {
+                case "Divisions/SetMembers":
+                    if (target == null)
+                    {
+                        return new Reply(404);
+                    }
+                    target.Members = (json.ToObject<SetMembersRequest>().MemberEmails ?? new string[0]).Select(e => DivisionMember(team, e)).ToArray();
+                    return new Reply(200);
+                case "Divisions/CreateDivisionFolder":
+                    if (target == null)
+                    {
+                        return new Reply(404);
+                    }
+                    target.FolderId = NewId();
+                    return Json(new CreateDivisionFolderResponse { FolderId = target.FolderId });
+            }
+
+            var memberEmail = (string)json["MemberEmail"];
+            var teamMember = team.Members.FirstOrDefault(m => Same(m.Email, memberEmail));
+            if (teamMember == null)
+            {
+                return Error(404, $"{memberEmail} is not a member of team {team.Id}.");
+            }
+
+            switch (action)
+            {
+                case "Team/UpdateMember":
+                    teamMember.Role = (string)json["Role"];
+                    return Json(new UpdateTeamMemberResponse { TeamMemberInfo = teamMember });
+                case "Team/RemoveTeamMember":
+                    team.Members.Remove(teamMember);
+                    return new Reply(200);
+                case "Team/ResetTeamMemberPassword":
+                    var memberAccount = Find(memberEmail);
+                    if (memberAccount == null)
+                    {
+                        memberAccount = new Account { Name = teamMember.Name, Email = teamMember.Email, Token = NewId() };
+                        _accounts[memberAccount.Email] = memberAccount;
+                    }
+                    memberAccount.Password = NewId().Substring(0, 10);
+                    Send(memberAccount.Email, $"Your password was reset by {account.Email}. Your new password: {memberAccount.Password}");
+                    return Json(new ResetMemberPasswordResponse { TeamMemberInfo = teamMember });
             }
 
             return new Reply(404);
+        }
+
+        private Reply AddMember(Team team, AddMemberRequest request)
+        {
+            if (_teams.Any(t => t.Holds(request.MemberEmail)))
+            {
+                return Error(400, $"{request.MemberEmail} is already a member of a team.");
+            }
+
+            var member = new TeamMemberInfo { Name = request.Name, Email = request.MemberEmail, Role = request.Role ?? "Read Only" };
+            team.Members.Add(member);
+            return Json(new AddMemberResponse { MemberInfo = member });
+        }
+
+        private Reply CreateDivision(Team team, string name)
+        {
+            var errors = new List<string>();
+            if (string.IsNullOrWhiteSpace(name))
+            {
+                errors.Add("The division needs a name.");
+            }
+            else if (team.Divisions.Any(d => Same(d.Name, name)))
+            {
+                errors.Add($"The team has a division named {name} already.");
+            }
+
+            if (errors.Count > 0)
+            {
+                return Json(new CreateDivisionResponse { Errors = errors });
+            }
+
+            var division = new DivisionInformation { Id = ++_lastDivisionId, Name = name };
+            team.Divisions.Add(division);
+            return Json(new CreateDivisionResponse { Errors = errors, Division = division });
+        }
+
+        private bool InAnotherTeam(Team team, string email)
+        {
+            return _teams.Any(t => t != team && t.Holds(email));
+        }
+
+        private static List<MembersResponse.MemberModel> MembersList(Team team)
+        {
+            return team.Members.Select(m => new MembersResponse.MemberModel { Name = m.Name, Email = m.Email }).ToList();
+        }
+
+        private static DivisionInformation.DivisionMemberInfo DivisionMember(Team team, string email)
+        {
+            return new DivisionInformation.DivisionMemberInfo { Email = email, Name = team.Members.FirstOrDefault(m => Same(m.Email, email))?.Name };
         }
 
         private Reply SignUp(SignUpRequest request)
@@ -267,6 +405,11 @@ namespace Stubs
             return Json(new MigrateResponse { Success = true, Message = $"Team {team.Id} migrated." });
         }
 
+        private static bool Same(string first, string second)
+        {
+            return string.Equals(first, second, StringComparison.OrdinalIgnoreCase);
+        }
+
         private Account Find(string email)
         {
             return email != null && _accounts.TryGetValue(email, out var account) ? account : null;
@@ -282,6 +425,12 @@ namespace Stubs
         private static string NewId()
         {
             return Guid.NewGuid().ToString("N");
+        }
+
+        private static Reply Error(int status, string message)
+        {
+            var error = new UpsApiErrorResponse { Message = message, ErrorDetails = new[] { message } };
+            return new Reply(status, Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(error)));
         }
 
         private static Reply Json(object value)
@@ -318,10 +467,11 @@ namespace Stubs
             public List<TeamMemberInfo> Members { get; } = new List<TeamMemberInfo>();
             public string FolderId { get; set; }
             public bool Migrated { get; set; }
+            public List<DivisionInformation> Divisions { get; } = new List<DivisionInformation>();
 
             public bool Holds(string email)
             {
-                return Members.Any(m => string.Equals(m.Email, email, StringComparison.OrdinalIgnoreCase));
+                return Members.Any(m => Same(m.Email, email));
             }
         }
     }
