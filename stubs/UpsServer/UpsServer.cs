@@ -17,6 +17,9 @@ using UPSClient_PCL.Models;
 using UPSClient_PCL.src;
 using UPSClient_PCL.src.Models;
 using UPSClient_PCL.src.Models.Members;
+using UPSClient_PCL.src.Models.Share;
+using UPSClient_PCL.src.Models.Subprojects;
+using UPSClient_PCL.Models.OnlineTemplates;
 using UPSWebSite.Api.Models;
 using TeamMemberInfo = UPSClient_PCL.src.Models.Members.GetTeamMembersInfoResponse.TeamMemberInfo;
 
@@ -40,6 +43,8 @@ namespace Stubs
         private readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>(StringComparer.OrdinalIgnoreCase);
         private readonly List<Team> _teams = new List<Team>();
         private int _lastDivisionId;
+        private readonly Dictionary<string, GetSharedFileInfoResponse> _shares = new Dictionary<string, GetSharedFileInfoResponse>();
+        private readonly Dictionary<string, List<SubprojectInfoResponse>> _subprojects = new Dictionary<string, List<SubprojectInfoResponse>>();
 
         public string Prefix { get; }
         public ConcurrentQueue<Mail> Outbox { get; } = new ConcurrentQueue<Mail>();
@@ -117,6 +122,29 @@ namespace Stubs
 
         private Reply Get(string path, NameValueCollection query)
         {
+            const string search = "/onlinetemplatesservice/api/Search/";
+            const string images = "/onlinetemplatesservice/images/";
+            const string kits = "/kitmanagement/api/kits/";
+            if (path == search)
+            {
+                var text = query["query"] ?? "";
+                return Json(_seed.Templates
+                    .Where(t => t.Name.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0 || t.Category.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)
+                    .Select(t => new SearchResponseModel { Name = t.Name, Category = t.Category, ImageUrl = Prefix + images.TrimStart('/') + t.ImageUrl }));
+            }
+
+            if (path.StartsWith(images))
+            {
+                var file = Path.Combine(AppContext.BaseDirectory, "images", Path.GetFileName(Uri.UnescapeDataString(path.Substring(images.Length))));
+                return File.Exists(file) ? new Reply(200, File.ReadAllBytes(file), "image/png") : new Reply(404);
+            }
+
+            if (path.StartsWith(kits))
+            {
+                var kit = _seed.Kits.FirstOrDefault(k => k.AppCode == Uri.UnescapeDataString(path.Substring(kits.Length)));
+                return kit != null ? Json(kit) : new Reply(204);
+            }
+
             return new Reply(404);
         }
 
@@ -182,6 +210,36 @@ namespace Stubs
                     return Json(new SettingsSetResponse { Settings = account.Settings });
                 case "Survey/GetSurveyDetails":
                     return Json(new GetSurveyDetailsResponse { ShouldShowSurvey = account.Details == null, AccountDetails = account.Details });
+                case "Share/SendEmail":
+                    return ShareFile(account, json.ToObject<ShareRequest>());
+                case "Share/IsFileSharedWith":
+                    var asked = json.ToObject<IsFileSharedWithRequest>();
+                    return Json(_shares.Values.Any(f => Same(f.FromEmail, account.Email) && f.Drive365FileId == asked.FileId && Same(f.ToEmail, asked.ToEmail)));
+                case "Share/GetSharedFileInfo":
+                    if (!_shares.TryGetValue((string)json["ExternalId"] ?? "", out var shared))
+                    {
+                        return new Reply(404);
+                    }
+                    return Same(shared.FromEmail, account.Email) || Same(shared.ToEmail, account.Email) ? Json(shared) : new Reply(403);
+                case "Share/ShareView":
+                    return ShareView(account, json.ToObject<ShareViewRequest>());
+                case "MasterSubprojects/SaveSubprojectsInfo":
+                    var saved = json.ToObject<SaveSubprojectsInfoRequest>();
+                    _subprojects[saved.MasterProjectId ?? ""] = saved.SubprojectsInfo ?? new List<SubprojectInfoResponse>();
+                    return new Reply(200);
+                case "MasterSubprojects/GetSubprojectsInfo":
+                    return Json(new GetSubprojectsInfoResponse { SubprojectsInfo = Subprojects((string)json["MasterProjectId"]) });
+                case "MasterSubprojects/ShouldRefreshSubprojects":
+                    var refresh = json.ToObject<SubprojectRefreshRequest>();
+                    var stored = Subprojects(refresh.MasterProjectId);
+                    return Json(new SubprojectsRefreshResponse
+                    {
+                        SubprojectsRefreshList = (refresh.SubprojectsInfo ?? new List<SubprojectInfoResponse>()).Select(sent => new SubprojectsRefresh
+                        {
+                            SubprojectId = sent.SubprojectId,
+                            ShouldRefresh = stored.Any(p => p.SubprojectId == sent.SubprojectId && p.LastModified > sent.LastModified)
+                        }).ToList()
+                    });
             }
 
             if (team == null)
@@ -283,6 +341,34 @@ namespace Stubs
             }
 
             return new Reply(404);
+        }
+
+        private Reply ShareFile(Account account, ShareRequest request)
+        {
+            if (string.IsNullOrEmpty(request.ToEmail))
+            {
+                return new Reply(400);
+            }
+
+            var externalId = NewId();
+            _shares[externalId] = new GetSharedFileInfoResponse { FromEmail = account.Email, ToEmail = request.ToEmail, Drive365FileId = request.FileId };
+            Send(request.ToEmail, $"{account.Name} ({account.Email}) shared a file with you: {Prefix}ups/Share/OpenShare?id={externalId}{Environment.NewLine}{request.Message}");
+            return Json(true);
+        }
+
+        private Reply ShareView(Account account, ShareViewRequest request)
+        {
+            var addresses = (request.ToEmails ?? "").Split(',', ';').Select(a => a.Trim()).Where(a => a.Length > 0).ToList();
+            foreach (var address in addresses)
+            {
+                Send(address, $"{account.Name} ({account.Email}) shared the {request.ViewType} view {request.ViewName} of project {request.ProjectName} (file {request.FileId}) with you.{Environment.NewLine}{request.Message}");
+            }
+            return Json(addresses.Count > 0);
+        }
+
+        private List<SubprojectInfoResponse> Subprojects(string masterProjectId)
+        {
+            return _subprojects.TryGetValue(masterProjectId ?? "", out var list) ? list : new List<SubprojectInfoResponse>();
         }
 
         private Reply AddMember(Team team, AddMemberRequest request)
@@ -445,7 +531,7 @@ namespace Stubs
             public int TrialDays { get; set; }
             public string AppSecret { get; set; }
             public List<KitModel> Kits { get; set; }
-            public List<UPSClient_PCL.Models.OnlineTemplates.SearchResponseModel> Templates { get; set; }
+            public List<SearchResponseModel> Templates { get; set; }
         }
 
         private sealed class Account

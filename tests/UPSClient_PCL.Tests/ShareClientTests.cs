@@ -1,19 +1,57 @@
 using System;
+using System.Linq;
 using UPSClient_PCL.src;
+using UPSClient_PCL.src.Models.Share;
 using Xunit;
 
 namespace UPSClient_PCL.Tests
 {
     public class ShareClientTests
     {
+        private readonly ShareClient _client = new ShareClient(Service.ApiUrl, Service.Url + "ups");
+
         [Fact]
         public void ShareViewUrlCarriesTheViewNameAsBase64()
         {
-            var client = new ShareClient(upsUrl: "http://localhost:1313/ups");
+            Assert.Equal("http://localhost:1313/ups/Share/View/Gantt/?f=file-1&v=R2FudHQ=", _client.GetShareViewUrl("Gantt", "Gantt", "file-1"));
+            Assert.Throws<ArgumentNullException>(() => _client.GetShareViewUrl("Gantt", "", "file-1"));
+            Assert.Throws<ArgumentNullException>(() => _client.GetShareViewUrl("Gantt", "Gantt", ""));
+        }
 
-            Assert.Equal("http://localhost:1313/ups/Share/View/Gantt/?f=file-1&v=R2FudHQ=", client.GetShareViewUrl("Gantt", "Gantt", "file-1"));
-            Assert.Throws<ArgumentNullException>(() => client.GetShareViewUrl("Gantt", "", "file-1"));
-            Assert.Throws<ArgumentNullException>(() => client.GetShareViewUrl("Gantt", "Gantt", ""));
+        [Fact]
+        public void SharedFileIsKnownToItsSenderAndReceiverOnly()
+        {
+            var (sender, senderToken) = Service.SignUp();
+            var (receiver, receiverToken) = Service.SignUp();
+            var (third, thirdToken) = Service.SignUp();
+
+            Assert.True(_client.Share(new ShareRequest { Email = sender, Token = senderToken, FileId = "file-7", ToEmail = receiver, Message = "Have a look" }));
+            Assert.False(_client.Share(new ShareRequest { Email = sender, Token = "wrong", FileId = "file-7", ToEmail = third }));
+
+            var mail = Service.Server.Outbox.Single(m => m.To == receiver).Text;
+            var externalId = mail.Split(new[] { "OpenShare?id=" }, StringSplitOptions.None)[1].Split()[0];
+            var info = _client.GetSharedFileInfo(externalId, receiver, receiverToken);
+            Assert.Equal(sender, info.FromEmail);
+            Assert.Equal(receiver, info.ToEmail);
+            Assert.Equal("file-7", info.Drive365FileId);
+            Assert.Null(_client.GetSharedFileInfo(externalId, third, thirdToken));
+            Assert.True(_client.IsFileSharedWith(sender, senderToken, "file-7", receiver));
+            Assert.False(_client.IsFileSharedWith(sender, senderToken, "file-7", third));
+        }
+
+        [Fact]
+        public void ShareViewMailsEachAddress()
+        {
+            var (email, token) = Service.SignUp();
+            var first = Service.FreshEmail();
+            var second = Service.FreshEmail();
+
+            Assert.True(_client.ShareView(email, token, first + "; " + second, "See this", "Gantt", "Plan", "file-3", "Move", "APP"));
+
+            Assert.Contains("Plan", Service.Server.Outbox.Single(m => m.To == first).Text);
+            Assert.Contains(Service.Server.Outbox, m => m.To == second);
+            Assert.Throws<ArgumentNullException>(() => _client.ShareView(email, token, "", "See this", "Gantt", "Plan", "file-3", "Move", "APP"));
+            Assert.False(_client.ShareView(email, "wrong", first, "See this", "Gantt", "Plan", "file-3", "Move", "APP"));
         }
     }
 }
