@@ -33,7 +33,7 @@ namespace Stubs
     /// <summary>
     /// The stand-in web service on an HttpListener; its state sits behind one lock.
     /// </summary>
-    public sealed class UpsServer : IDisposable
+    public sealed class UpsServer
     {
         private const string ApiPath = "/ups/api/";
 
@@ -68,11 +68,6 @@ namespace Stubs
         public void Stop()
         {
             _listener.Close();
-        }
-
-        public void Dispose()
-        {
-            Stop();
         }
 
         private async Task Listen()
