@@ -28,7 +28,7 @@ namespace UPSClient_PCL.src
             // URI, or the Uri constructor throws.
             if (!string.IsNullOrEmpty(apiUrl))
             {
-                m_ApiUrl = new Uri(apiUrl);
+                m_ApiUrl = new Uri(apiUrl.EndsWith("/", StringComparison.Ordinal) ? apiUrl : apiUrl + "/");
             }
         }
 
@@ -51,8 +51,7 @@ namespace UPSClient_PCL.src
         {
             // The leading slash is trimmed so that the endpoint is appended under the base path
             // rather than replacing it: "/Divisions/Create" becomes
-            // ".../ups/api/Divisions/Create". This only works if the base ends in "/", which a
-            // custom apiUrl is not forced to do.
+            // ".../ups/api/Divisions/Create". The constructor makes sure the base ends in "/".
             return new Uri(m_ApiUrl.ToString() + endpoint.TrimStart('/'));
         }
 

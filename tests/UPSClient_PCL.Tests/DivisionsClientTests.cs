@@ -14,7 +14,7 @@ namespace UPSClient_PCL.Tests
         public void DivisionIsCreatedFilledGivenAFolderAndRemoved()
         {
             var (email, token) = Service.SignUp();
-            var client = new DivisionsClient(Service.ApiUrl) { GetAuthEmail = () => email, GetAuthToken = () => token };
+            var client = new DivisionsClient(Service.ApiUrl.TrimEnd('/')) { GetAuthEmail = () => email, GetAuthToken = () => token };
 
             var id = client.CreateDivision("Design").Division.Id;
             Assert.Contains(client.GetDivisionsForTeam(), d => d.Id == id && d.Name == "Design");
@@ -32,11 +32,11 @@ namespace UPSClient_PCL.Tests
         public async Task DivisionErrorsAndMissingCredentialsThrow()
         {
             var (email, token) = Service.SignUp();
-            var client = new DivisionsClient(Service.ApiUrl) { GetAuthEmail = () => email, GetAuthToken = () => token };
+            var client = new DivisionsClient(Service.ApiUrl.TrimEnd('/')) { GetAuthEmail = () => email, GetAuthToken = () => token };
 
             await Assert.ThrowsAsync<DivisionApiException>(() => client.CreateDivisionAsync(""));
             Assert.IsType<DivisionApiException>(Assert.Throws<AggregateException>(() => client.CreateDivision("")).InnerException);
-            var missing = await Assert.ThrowsAsync<NullReferenceException>(() => new DivisionsClient(Service.ApiUrl) { GetAuthEmail = () => email }.GetDivisionsForTeamAsync());
+            var missing = await Assert.ThrowsAsync<NullReferenceException>(() => new DivisionsClient(Service.ApiUrl.TrimEnd('/')) { GetAuthEmail = () => email }.GetDivisionsForTeamAsync());
             Assert.Equal("GetAuthToken", missing.Message);
         }
     }
