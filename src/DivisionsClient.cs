@@ -143,8 +143,8 @@ namespace UPSClient_PCL.src
         }
 
         /// <summary>
-        /// An error from the server is thrown as a generic Exception, while a non-success HTTP
-        /// status returns with nothing raised.
+        /// An error from the server is thrown as a generic Exception, and a non-success HTTP
+        /// status as HttpRequestException.
         /// </summary>
         public async Task RemoveDivisionAsync(int divisionId, RemoveDivisionRequest.FilesActions filesAction)
         {
@@ -184,14 +184,16 @@ namespace UPSClient_PCL.src
                     case System.Net.HttpStatusCode.Forbidden:
                         break;
                 }
+                response.EnsureSuccessStatusCode();
             }
         }
 
         public void RemoveDivision(int divisionId, RemoveDivisionRequest.FilesActions filesAction)
         {
             // Wait blocks the calling thread, and any failure comes out wrapped in
-            // AggregateException.
-            RemoveDivisionAsync(divisionId, filesAction).Wait();
+            // AggregateException. Task.Run keeps the await continuations off the caller's
+            // synchronization context.
+            Task.Run(() => RemoveDivisionAsync(divisionId, filesAction)).Wait();
         }
 
         public void UpdateDivision()
@@ -260,14 +262,14 @@ namespace UPSClient_PCL.src
 
         public DivisionInformation[] GetDivisionsForTeam()
         {
-            // This calls .Result directly with no Task.Run, so on a thread with a single-threaded
-            // synchronization context the await inside can deadlock.
-            return GetDivisionsForTeamAsync().Result;
+            // Task.Run keeps the await continuations off the caller's synchronization context, so
+            // a thread with a single-threaded one does not deadlock here.
+            return Task.Run(() => GetDivisionsForTeamAsync()).Result;
         }
 
         /// <summary>
-        /// This is synchronous and returns nothing. The response body is read but never inspected,
-        /// so neither a server error nor a failed status reaches the caller.
+        /// This is synchronous and returns nothing. Errors listed in the reply are thrown as
+        /// DivisionApiException, and a failed status as HttpRequestException.
         /// </summary>
         public void SetMembers(int divisionId, string[] emails)
         {
@@ -285,6 +287,11 @@ namespace UPSClient_PCL.src
             if(response.IsSuccessStatusCode)
             {
                 var responseContent = response.Content.ReadAsStringAsync().Result;
+                var res = JsonConvert.DeserializeObject<SetMembersResponse>(responseContent);
+                if(res?.Errors?.Count > 0)
+                {
+                    throw new Models.Divisions.DivisionApiException(res.Errors);
+                }
             }
             else
             {
@@ -300,6 +307,7 @@ namespace UPSClient_PCL.src
                     case System.Net.HttpStatusCode.Forbidden:
                         break;
                 }
+                response.EnsureSuccessStatusCode();
             }
         }
 

@@ -82,8 +82,8 @@ namespace UPSClient_PCL.src
         }
 
         /// <summary>
-        /// This posts to the SaveSubprojectsInfo path despite the method's name. Failure statuses
-        /// are swallowed, so the caller cannot tell whether the save happened.
+        /// This posts to the SaveSubprojectsInfo path despite the method's name. A failure status
+        /// throws HttpRequestException.
         /// </summary>
         public void SaveSubscriptionInfo(SaveSubprojectsInfoRequest request, int timeOutInSeconds = 0)
         {
@@ -114,6 +114,7 @@ namespace UPSClient_PCL.src
                         case System.Net.HttpStatusCode.Forbidden:
                             break;
                     }
+                    response.EnsureSuccessStatusCode();
                 }
             }
         }

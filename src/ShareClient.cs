@@ -178,8 +178,8 @@ namespace UPSClient_PCL.src
 
         /// <summary>
         /// The view name is Base64 encoded from UTF-8 so that spaces and other non-ASCII characters
-        /// survive in the query string. For example, "Gantt" becomes "R2FudHQ=". Neither that value
-        /// nor the file id is URL-escaped, so a "+" or "=" is inserted as is. viewType is not
+        /// survive in the query string. For example, "Gantt" becomes "R2FudHQ=". That value and
+        /// the file id are URL-escaped, so a "+" or "=" reaches the server as is. viewType is not
         /// checked and may be empty.
         /// </summary>
         public string GetShareViewUrl(string viewType, string viewName, string drive365FileId)
@@ -197,7 +197,7 @@ namespace UPSClient_PCL.src
             var encoding = System.Text.Encoding.UTF8;
             byte[] textAsBytes = encoding.GetBytes(viewName);
             string viewNameB64 = System.Convert.ToBase64String(textAsBytes);
-            string url = $"{_upsUrl}{OpenShareViewPath}/{viewType}/?f={drive365FileId}&v={viewNameB64}";
+            string url = $"{_upsUrl}{OpenShareViewPath}/{viewType}/?f={Uri.EscapeDataString(drive365FileId)}&v={Uri.EscapeDataString(viewNameB64)}";
 
             return url;
         }

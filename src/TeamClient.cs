@@ -151,8 +151,7 @@ namespace UPSClient_PCL.src
 
         /// <summary>
         /// Returns normally on a success status. Throws UpsApiException when the error body parses,
-        /// and otherwise returns silently, so the caller cannot tell that silent path apart from
-        /// success.
+        /// and otherwise HttpRequestException.
         /// </summary>
         public void RemoveTeamMember(RemoveTeamMemberRequest request)
         {
@@ -189,6 +188,7 @@ namespace UPSClient_PCL.src
                     case System.Net.HttpStatusCode.Forbidden:
                         break;
                 }
+                result.EnsureSuccessStatusCode();
             }
         }
 
@@ -311,8 +311,8 @@ namespace UPSClient_PCL.src
         }
 
         /// <summary>
-        /// Returns the JSON boolean from the body. Any error status also gives false, so false does
-        /// not by itself mean the user is free to invite.
+        /// Returns the JSON boolean from the body. An error status throws HttpRequestException, so
+        /// false means the user is in no other team.
         /// </summary>
         public bool IsUserInAnotherTeam(CanBeInvitedRequest request)
         {
@@ -339,6 +339,7 @@ namespace UPSClient_PCL.src
                     case System.Net.HttpStatusCode.Forbidden:
                         break;
                 }
+                result.EnsureSuccessStatusCode();
                 return false;
             }
         }

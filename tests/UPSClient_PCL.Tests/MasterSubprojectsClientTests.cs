@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
 using System.Threading.Tasks;
 using UPSClient_PCL.src;
 using UPSClient_PCL.src.Models.Subprojects;
@@ -40,6 +41,7 @@ namespace UPSClient_PCL.Tests
             Assert.Equal(new[] { "A", "B" }, read.Select(s => s.Name));
             Assert.True(refresh.Single(r => r.SubprojectId == "a").ShouldRefresh);
             Assert.False(refresh.Single(r => r.SubprojectId == "b").ShouldRefresh);
+            Assert.Throws<HttpRequestException>(() => client.SaveSubscriptionInfo(new SaveSubprojectsInfoRequest { Email = email, Token = "wrong", MasterProjectId = master, SubprojectsInfo = saved }));
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Web;
 using UPSClient_PCL.src;
 using UPSClient_PCL.src.Models.Share;
 using Xunit;
@@ -13,7 +14,10 @@ namespace UPSClient_PCL.Tests
         [Fact]
         public void ShareViewUrlCarriesTheViewNameAsBase64()
         {
-            Assert.Equal("http://localhost:1313/ups/Share/View/Gantt/?f=file-1&v=R2FudHQ=", _client.GetShareViewUrl("Gantt", "Gantt", "file-1"));
+            Assert.Equal("http://localhost:1313/ups/Share/View/Gantt/?f=file-1&v=R2FudHQ%3D", _client.GetShareViewUrl("Gantt", "Gantt", "file-1"));
+            var query = HttpUtility.ParseQueryString(new Uri(_client.GetShareViewUrl("Gantt", "Plan ~>", "a&b=c")).Query);
+            Assert.Equal("UGxhbiB+Pg==", query["v"]);
+            Assert.Equal("a&b=c", query["f"]);
             Assert.Throws<ArgumentNullException>(() => _client.GetShareViewUrl("Gantt", "", "file-1"));
             Assert.Throws<ArgumentNullException>(() => _client.GetShareViewUrl("Gantt", "Gantt", ""));
         }
@@ -37,6 +41,7 @@ namespace UPSClient_PCL.Tests
             Assert.Null(_client.GetSharedFileInfo(externalId, third, thirdToken));
             Assert.True(_client.IsFileSharedWith(sender, senderToken, "file-7", receiver));
             Assert.False(_client.IsFileSharedWith(sender, senderToken, "file-7", third));
+            Assert.False(_client.IsFileSharedWith(sender, "wrong", "file-7", receiver));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Net.Http;
 using System.Threading.Tasks;
 using UPSClient_PCL.src;
 using UPSClient_PCL.src.Errors;
@@ -60,6 +61,7 @@ namespace UPSClient_PCL.Tests
             var (email, token, member) = SignUpWithMember();
             var request = new RemoveTeamMemberRequest { Email = email, Token = token, MemberEmail = member };
 
+            Assert.Throws<HttpRequestException>(() => _client.RemoveTeamMember(new RemoveTeamMemberRequest { Email = email, Token = "wrong", MemberEmail = member }));
             _client.RemoveTeamMember(request);
 
             Assert.DoesNotContain(_client.GetTeam(new GetTeamMembersInfoRequest { Email = email, Token = token }).TeamMembers, m => m.Email == member);
